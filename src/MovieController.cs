@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// Has no members and no behaviour.
+/// </summary>
+public class MovieController : MonoBehaviour {
+}
