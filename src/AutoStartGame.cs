@@ -6,7 +6,7 @@ using UnityEngine;
 [AddComponentMenu("Utage/ADV/Examples/AutoStartGame")]
 public class AutoStartGame : MonoBehaviour
 {
-	public UtageUguiTitle title;
+	public UtageUguiTitlePQ title;
 	public float timeLimit;
 	float time;
 	void OnEnable()

@@ -5,7 +5,7 @@ using UnityEngine;
 /// </summary>
 [AddComponentMenu("Utage/TemplateUI/StartChapter")]
 public class UtageUguiStartChapter : MonoBehaviour {
-    public UtageUguiTitle title;
+    public UtageUguiTitlePQ title;
     public string chapterUrl;
     public string startLabel;
 

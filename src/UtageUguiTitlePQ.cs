@@ -26,6 +26,14 @@ public class UtageUguiTitlePQ : UguiView
 		mainGame.OpenStartGame();
 	}
 
+	//章を指定して開始：その章のシナリオを読み込んでから、ラベルの位置から始める
+	public void OnTapStartCapter(string url, string label)
+	{
+		Close();
+		mainGame.Engine.LoadChapter(url);
+		mainGame.OpenStartGame(label);
+	}
+
 	//ロードボタン
 	public void OnTapLoad()
 	{
