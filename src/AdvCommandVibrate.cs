@@ -1,3 +1,4 @@
+using UnityEngine;
 using Utage;
 
 public class AdvCommandVibrate : AdvCommand
@@ -6,12 +7,13 @@ public class AdvCommandVibrate : AdvCommand
         : base(row) {
     }
     public override void DoCommand(AdvEngine engine) {
-        // Every argument is optional; an empty cell yields string.Empty, or 0 for the float.
+        // Every argument is optional; an empty cell yields string.Empty, or 0 for the time in Arg6.
         string effectType = AdvParser.ParseCellOptional<string>(base.RowData, AdvColumnName.Arg1, string.Empty);
         string arg2 = AdvParser.ParseCellOptional<string>(base.RowData, AdvColumnName.Arg2, string.Empty);
         string arg3 = AdvParser.ParseCellOptional<string>(base.RowData, AdvColumnName.Arg3, string.Empty);
         string arg4 = AdvParser.ParseCellOptional<string>(base.RowData, AdvColumnName.Arg4, string.Empty);
         string arg5 = AdvParser.ParseCellOptional<string>(base.RowData, AdvColumnName.Arg5, string.Empty);
-        float time = AdvParser.ParseCellOptional<float>(base.RowData, AdvColumnName.Arg1, 0f);
+        float time = AdvParser.ParseCellOptional<float>(base.RowData, AdvColumnName.Arg6, 0f);
+        Handheld.Vibrate();
     }
 }
