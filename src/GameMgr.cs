@@ -124,8 +124,7 @@ public class GameMgr : MonoBehaviour
 
     public void OnClickSE()
     {
-        // Only the saved value flips; isSeOn and the on/off objects keep their old state until
-        // Start runs again.
+        // The saved value flips; isSeOn and the on/off objects follow it, as in Start.
         if (isSeOn == 1)
         {
             PlayerPrefs.SetInt("isSeOn", 0);
@@ -134,6 +133,9 @@ public class GameMgr : MonoBehaviour
         {
             PlayerPrefs.SetInt("isSeOn", 1);
         }
+        isSeOn = PlayerPrefs.GetInt("isSeOn", 1);
+        seOn.SetActive(isSeOn == 1);
+        seOff.SetActive(isSeOn != 1);
     }
 
     public void OnClickBGM()
@@ -146,5 +148,8 @@ public class GameMgr : MonoBehaviour
         {
             PlayerPrefs.SetInt("isBgmOn", 1);
         }
+        isBgmOn = PlayerPrefs.GetInt("isBgmOn", 1);
+        bgmOn.SetActive(isBgmOn == 1);
+        bgmOff.SetActive(isBgmOn != 1);
     }
 }
