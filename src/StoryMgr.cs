@@ -494,9 +494,12 @@ public class StoryMgr : MonoBehaviour {
         {
             score += scoreEnd;
         }
-        /*if score = 0, reset for nowQuesNo*/
+        /*if score = 0, reset for nowQuesNo; above 0, go on to the next question*/
 		if (score == 0) {
 			quesNo = 1;
+			PlayerPrefs.SetInt("nowQuesNo" + waNo, quesNo);
+		} else if (score > 0) {
+			quesNo++;
 			PlayerPrefs.SetInt("nowQuesNo" + waNo, quesNo);
 		}
     }
