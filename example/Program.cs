@@ -136,6 +136,7 @@ public static class Program
         if (c is Image filled && filled.fillAmount != 1) s += " fill=" + filled.fillAmount.ToString("0.###", CultureInfo.InvariantCulture);
         if (c is RawImage raw && raw.texture != null) s += " texture=" + raw.texture.name;
         if (c is Selectable sel && !sel.interactable) s += " interactable=false";
+        if (c is Selectable tint && tint.colors.normalColor.a != 1) s += " normalColor=" + tint.colors.normalColor;
         if (c is Slider slider) s += " value=" + slider.value;
         if (c is InputField input) s += " input=\"" + input.text + "\"";
         if (c is Utage.SoundManager sm) s += string.Format(" volumes: se={0} voice={1} ambience={2} bgm={3} default={4}", sm.SeVolume, sm.VoiceVolume, sm.AmbienceVolume, sm.BgmVolume, sm.DefaultVolume);

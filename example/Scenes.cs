@@ -320,6 +320,9 @@ public static class Scenes
         progress.storyMgr = story;
         progress.progressSlider = Add<Slider>("Slider", progress.transform);
         progress.proGressImage = Img("Image", progress.transform);
+        // Tapping the slider shows the question image; tapping the image hides it again.
+        progress.progressSlider.gameObject.AddComponent<Button>().onClick.AddListener(() => { status.showStt = ShowStatusMgr.ShowStatus.sliderAndImage; status.ChangeShowStatus(); });
+        progress.proGressImage.gameObject.AddComponent<Button>().onClick.AddListener(() => { status.showStt = ShowStatusMgr.ShowStatus.pauseAndSlider; status.ChangeShowStatus(); });
         for (int q = 1; q <= 9; q++) Set(progress, "ques" + q, Spr("ques_" + q));
         var pause = Add<PauseMgr>("Pause", canvas);
         status.pauseMgr = pause;
