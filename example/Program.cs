@@ -10,7 +10,7 @@ using UnityEngine.UI;
 
 public static class Program
 {
-    public const float FrameSeconds = 0.05f;
+    public const float FrameSeconds = 1f / 60;
 
     public static int Main(string[] args)
     {

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -14,8 +15,13 @@ public abstract class GameTest : IDisposable
 
     protected GameTest()
     {
-        LoadScreenMgr.defaultScreen = string.Empty;
         Console.SetOut(output);
+        Relaunch();
+    }
+
+    protected void Relaunch()
+    {
+        LoadScreenMgr.defaultScreen = string.Empty;
         Program.Launch(save, Path.Combine(AppContext.BaseDirectory, "scenario"));
     }
 
@@ -28,10 +34,36 @@ public abstract class GameTest : IDisposable
     }
 
     protected string Show(string path) { return Play("show " + path); }
+    protected static T Find<T>(string path) { return GameObject.Find(path).GetComponent<T>(); }
+    protected static object Call(object target, string method) { return target.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).Invoke(target, null); }
+
+    /// <summary>A saved profile, then a new launch on the home screen.</summary>
+    protected void Home(bool male = true)
+    {
+        ES2.Save("taro", "playerName");
+        ES2.Save(male ? 1 : 0, "isMale");
+        PlayerPrefs.SetInt("isMale", male ? 1 : 0);
+        Relaunch();
+        Play("click Canvas/TitleScreen/Start");
+    }
+
+    protected string Chapter(string wa = "11", int tab = 1)
+    {
+        return Play("click Canvas/05_Home/Chapters/Tab" + tab, "click Canvas/05_Home/Chapters/Wa" + wa, "wait 1");
+    }
+
+    /// <summary>"Start over", then through the chat to the first question.</summary>
+    protected string StartOver()
+    {
+        return Play("click Canvas/Selection/Choice2", "wait 0.3", "click", "wait 0.1", "click", "wait 0.1", "click", "wait 0.1", "click", "wait 1.5");
+    }
+
+    protected string Answer(int choice) { return Play("click Canvas/Selection/Choice" + choice, "wait 0.5"); }
 
     public void Dispose()
     {
         Console.SetOut(console);
+        Time.timeScale = 1;
         Directory.Delete(save, true);
     }
 }
