@@ -52,7 +52,6 @@ namespace Utage
 
     public class AssetFile
     {
-        internal bool loaded;
         readonly List<GameObject> references = new List<GameObject>();
         public string FileName { get; private set; }
         internal AssetFile(string path) { FileName = path; }
@@ -93,14 +92,13 @@ namespace Utage
         internal static void Load(string path)
         {
             AssetFile file = GetFileCreateIfMissing(path);
-            if (!file.loaded && !loading.Contains(file)) loading.Enqueue(file);
+            if (!loading.Contains(file)) loading.Enqueue(file);
         }
 
         internal static void Step()
         {
             if (loading.Count == 0) return;
-            AssetFile file = loading.Dequeue();
-            file.loaded = file.Bytes != null;
+            if (loading.Dequeue().Bytes == null) Debug.LogError("Could not load a file");
         }
 
         public static bool IsDownloadEnd() { return loading.Count == 0; }
