@@ -106,7 +106,7 @@ public class ChapterTests : GameTest
     }
 
     [Fact]
-    public void J7_ContinuedChapterShowsQuestionThreeAfterTwoAnswers()
+    public void J20_ContinuedChapterShowsQuestionThreeAfterTwoAnswers()
     {
         Home();
         Chapter();

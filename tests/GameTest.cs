@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using Xunit;
@@ -12,6 +13,7 @@ public abstract class GameTest : IDisposable
     readonly TextWriter console = Console.Out;
     readonly StringWriter output = new StringWriter();
     protected readonly string save = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
+    string scenario = Path.Combine(AppContext.BaseDirectory, "scenario");
 
     protected GameTest()
     {
@@ -19,10 +21,18 @@ public abstract class GameTest : IDisposable
         Relaunch();
     }
 
-    protected void Relaunch()
+    protected void Relaunch(string screen = "")
     {
-        LoadScreenMgr.defaultScreen = string.Empty;
-        Program.Launch(save, Path.Combine(AppContext.BaseDirectory, "scenario"));
+        LoadScreenMgr.defaultScreen = screen;
+        Program.Launch(save, scenario);
+    }
+
+    /// <summary>Every chapter plays these tab-separated rows from now on.</summary>
+    protected void Scenario(params string[] rows)
+    {
+        scenario = Path.Combine(save, "scenario");
+        Directory.CreateDirectory(scenario);
+        File.WriteAllLines(Path.Combine(scenario, "chapter.tsv"), new[] { "Command\tArg1\tArg2\tArg3\tArg4\tArg5\tArg6\tText" }.Concat(rows));
     }
 
     /// <summary>Runs typed commands; returns what they printed.</summary>

@@ -63,7 +63,7 @@ namespace Utage
         }
     }
 
-    /// <summary>Sends "OnDoCommand" and then "OnWait" with itself to the engine's target, and waits while IsWait.</summary>
+    /// <summary>Name from Arg1, then Arg2 … Arg5 and Text (null when empty). Sends "OnDoCommand" and then "OnWait" with itself to the engine's target, and waits while IsWait.</summary>
     public class AdvCommandSendMessage : AdvCommand
     {
         public string Name, Arg2, Arg3, Arg4, Arg5, Text;
@@ -72,12 +72,15 @@ namespace Utage
         public AdvCommandSendMessage(StringGridRow row) : base(row)
         {
             Name = row[AdvColumnName.Arg1];
-            Arg2 = row[AdvColumnName.Arg2];
-            Arg3 = row[AdvColumnName.Arg3];
-            Arg4 = row[AdvColumnName.Arg4];
-            Arg5 = row[AdvColumnName.Arg5];
-            Text = row[AdvColumnName.Text];
+            Arg2 = Cell(row, AdvColumnName.Arg2);
+            Arg3 = Cell(row, AdvColumnName.Arg3);
+            Arg4 = Cell(row, AdvColumnName.Arg4);
+            Arg5 = Cell(row, AdvColumnName.Arg5);
+            Text = Cell(row, AdvColumnName.Text);
         }
+
+        // An empty cell gives null.
+        static string Cell(StringGridRow row, AdvColumnName column) { return row[column].Length == 0 ? null : row[column]; }
 
         public override void DoCommand(AdvEngine engine)
         {
