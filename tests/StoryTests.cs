@@ -191,6 +191,7 @@ public class StoryTests : GameTest
         Play("click Canvas/05_Home/Howto/Left", "click Canvas/05_Home/Howto/Left", "swipe 10");
         Assert.Contains("Pages\n", Show("Canvas/05_Home/Howto").Replace("\r", ""));
         for (int i = 0; i < 6; i++) Play("click Canvas/05_Home/Howto/Right");
+        Play("swipe -30");
         Assert.Contains("Pages pos=(-2000, 0, 0)", Show("Canvas/05_Home/Howto"));
     }
 
