@@ -178,7 +178,6 @@ namespace UnityEngine
             return co;
         }
         public void StopCoroutine(IEnumerator routine) { UnityHost.coroutines.RemoveAll(c => c.routine == routine); }
-        public void StopCoroutine(Coroutine routine) { UnityHost.coroutines.Remove(routine); }
         public static void print(object message) { Debug.Log(message); }
     }
 
@@ -189,25 +188,22 @@ namespace UnityEngine
         public WaitForSeconds(float seconds) { this.seconds = seconds; }
     }
 
-    public sealed class Coroutine : YieldInstruction
+    public sealed class Coroutine
     {
         internal MonoBehaviour owner;
         internal IEnumerator routine;
         internal float wait;
         internal int frame;
-        internal Coroutine inner;
 
         // Runs the routine to its next yield, unless it is still waiting (scaled game time).
         internal void Step()
         {
             if (wait > 0) { wait -= Time.deltaTime; if (wait > 1e-4f) return; }
-            if (inner != null && UnityHost.coroutines.Contains(inner)) return;
             bool more;
             try { more = routine.MoveNext(); }
             catch (Exception e) { UnityHost.LogException(e); more = false; }
             if (!more) { UnityHost.coroutines.Remove(this); return; }
             wait = routine.Current is WaitForSeconds w ? w.seconds : 0;
-            inner = routine.Current as Coroutine;
         }
     }
 }

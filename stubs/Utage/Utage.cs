@@ -48,7 +48,7 @@ namespace Utage
         internal abstract void OnFadeOut(float fadeTime);
     }
 
-    public enum AssetFileType { Bytes, Texture }
+    public enum AssetFileType { Bytes }
 
     public class AssetFile
     {
