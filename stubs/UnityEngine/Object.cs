@@ -41,7 +41,7 @@ namespace UnityEngine
 
         public static T FindObjectOfType<T>() where T : Object
         {
-            return UnityHost.AllRoots().SelectMany(r => r.GetComponentsInChildren<Component>()).OfType<T>().FirstOrDefault();
+            return UnityHost.AllRoots().SelectMany(r => r.GetComponentsInChildren<Component>()).Where(c => c.gameObject.activeInHierarchy).OfType<T>().FirstOrDefault();
         }
     }
 
