@@ -299,10 +299,6 @@ public class ChapterTests : GameTest
         Assert.Contains("05_Home", Show("Canvas"));
     }
 
-    static void AllChaptersHappy()
-    {
-        foreach (string wa in new[] { "11", "12", "21", "22", "31", "32", "41", "42", "51", "52" }) PlayerPrefs.SetInt("score" + wa, 270);
-    }
 
     [Fact]
     public void J28_EndingVideoFitsTheScreenOpensAndReturnsHome()

@@ -57,6 +57,11 @@ public abstract class GameTest : IDisposable
         Play("click Canvas/TitleScreen/Start");
     }
 
+    protected static void AllChaptersHappy()
+    {
+        foreach (string wa in new[] { "11", "12", "21", "22", "31", "32", "41", "42", "51", "52" }) PlayerPrefs.SetInt("score" + wa, 270);
+    }
+
     protected string Chapter(string wa = "11", int tab = 1)
     {
         return Play("click Canvas/05_Home/Chapters/Tab" + tab, "click Canvas/05_Home/Chapters/Wa" + wa, "wait 1");

@@ -124,7 +124,7 @@ public class StoryTests : GameTest
     [Fact]
     public void J8_NewEndingMarkOpensNewEndingOnce()
     {
-        foreach (string wa in new[] { "11", "12", "21", "22", "31", "32", "41", "42", "51", "52" }) PlayerPrefs.SetInt("score" + wa, 270);
+        AllChaptersHappy();
         Home();
         Assert.Contains("no active object", Show("Canvas/05_Home/NewMark"));
         Relaunch();
@@ -153,7 +153,7 @@ public class StoryTests : GameTest
         Assert.Contains("Wa21", tab);
         Assert.Contains("Wa22", tab);
         Assert.DoesNotContain("Wa11", tab);
-        foreach (string wa in new[] { "12", "21", "22", "31", "32", "41", "42", "51", "52" }) PlayerPrefs.SetInt("score" + wa, 270);
+        AllChaptersHappy();
         Home();
         Assert.Equal(2700, PlayerPrefs.GetInt("TotalScoreFinal"));
         Assert.Contains("Ending sprite=ending_open", Show("Canvas/05_Home/Chapters"));

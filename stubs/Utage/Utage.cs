@@ -52,7 +52,6 @@ namespace Utage
 
     public class AssetFile
     {
-        readonly List<GameObject> references = new List<GameObject>();
         public string FileName { get; private set; }
         internal AssetFile(string path) { FileName = path; }
 
@@ -69,7 +68,8 @@ namespace Utage
             }
         }
 
-        public void AddReferenceComponet(GameObject go) { references.Add(go); }
+        // Utage counts references to free unused files; nothing is freed here.
+        public void AddReferenceComponet(GameObject go) { }
     }
 
     /// <summary>One AssetFile a path; queued files load one a frame.</summary>
@@ -137,9 +137,8 @@ namespace Utage
     /// <summary>A screen of the template UI: opening and closing activate and deactivate its object.</summary>
     public class UguiView : MonoBehaviour
     {
-        protected UguiView prevView;
         public virtual void Open() { gameObject.SetActive(true); }
-        public virtual void Open(UguiView prev) { prevView = prev; Open(); }
+        public virtual void Open(UguiView prev) { Open(); }
         public virtual void Close() { gameObject.SetActive(false); }
     }
 
