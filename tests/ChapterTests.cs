@@ -92,7 +92,7 @@ public class ChapterTests : GameTest
         Home();
         Chapter();
         Assert.Contains("続きから始めますか？", Show("Canvas/Continue"));
-        Play("click Canvas/Selection/Choice1", "wait 0.5");
+        Play("click Canvas/Selection/Choice1", "wait 2");
         Assert.Equal(180, Story.score);
         Assert.Equal(3, StoryMgr.quesNo);
         Assert.Contains("Question", Show("Canvas"));

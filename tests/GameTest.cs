@@ -73,7 +73,8 @@ public abstract class GameTest : IDisposable
         return Play("click Canvas/Selection/Choice2", "wait 0.3", "click", "wait 0.1", "click", "wait 0.1", "click", "wait 0.1", "click", "wait 1.5");
     }
 
-    protected string Answer(int choice) { return Play("click Canvas/Selection/Choice" + choice, "wait 0.5"); }
+    /// <summary>Answers the question shown, then waits past the story that leads to the next one.</summary>
+    protected string Answer(int choice) { return Play("click Canvas/Selection/Choice" + choice, "wait 2"); }
 
     public void Dispose()
     {
