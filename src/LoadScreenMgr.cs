@@ -38,11 +38,11 @@ public class LoadScreenMgr : MonoBehaviour
 	// Use this for initialization
 	void Start ()
 	{
-        GameObject localObjDup = GameObject.Find(this.name);
-		// Destroys the other object found by this name, so the one running Start survives.
-		if (localObjDup != null && localObjDup != this.gameObject)
+        LoadScreenMgr localObjDup = System.Array.Find(FindObjectsOfType<LoadScreenMgr>(), mgr => mgr != this);
+		// Destroys the other LoadScreenMgr kept from an earlier load, so the one running Start survives.
+		if (localObjDup != null)
 		{
-			Destroy(localObjDup);
+			Destroy(localObjDup.gameObject);
 		} 
 
 		Debug.Log("defaultScreen: "+defaultScreen);

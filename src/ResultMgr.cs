@@ -87,29 +87,13 @@ public class ResultMgr : MonoBehaviour
         // chapters at 300 and five unplayed give 1500 / 10 = 150, the middle band. The division
         // truncates: a total of 2699 gives 269, below the top band.
         avgScore = (wa11Score + wa12Score + wa21Score + wa22Score + wa31Score + wa32Score + wa41Score + wa42Score + wa51Score + wa52Score) / 10;
-        // A stored value of 1 picks the female icons; 0, a missing key or any other value picks
-        // the male set.
+        // A stored value of 1 picks the male icons; 0, a missing key or any other value picks
+        // the female set.
         int male = PlayerPrefs.GetInt("isMale",0);
         if (male == 1)
         {
             // The bands are inclusive at their lower bounds: 270 is top and 140 is middle. These
             // must stay in step with the per-chapter thresholds in setResult11 to setResult52.
-            if (avgScore >= 270)
-            {
-                resultIcon.sprite = resultIconFemaleHappy;
-            }
-            else if (avgScore >= 140)
-            {
-                resultIcon.sprite = resultIconFemaleHH;
-            }
-            else
-            {
-                resultIcon.sprite = resultIconFemaleBad;
-
-            }
-        }
-        else
-        {
             if (avgScore >= 270)
             {
                 resultIcon.sprite = resultIconMaleHappy;
@@ -121,6 +105,22 @@ public class ResultMgr : MonoBehaviour
             else
             {
                 resultIcon.sprite = resultIconMaleBad;
+
+            }
+        }
+        else
+        {
+            if (avgScore >= 270)
+            {
+                resultIcon.sprite = resultIconFemaleHappy;
+            }
+            else if (avgScore >= 140)
+            {
+                resultIcon.sprite = resultIconFemaleHH;
+            }
+            else
+            {
+                resultIcon.sprite = resultIconFemaleBad;
 
             }
         }

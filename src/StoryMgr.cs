@@ -55,6 +55,7 @@ public class StoryMgr : MonoBehaviour {
 
     private bool isInit                      = false;
 	private bool isCountdown                 = false;
+	IEnumerator                     countEnum;
 
     public Transform                ContentSelection;
 
@@ -153,7 +154,12 @@ public class StoryMgr : MonoBehaviour {
 				HideQuestion(command);
 				break;
 			case "StartCountTime":
-				StartCoroutine(StartCountTime(command));
+				// A countdown still in its one-second wait is stopped, so only one loop runs the timer.
+				if(countEnum!=null){
+					StopCoroutine(countEnum);
+				}
+				countEnum = StartCountTime(command);
+				StartCoroutine(countEnum);
 				break;
 			case "EndCountTime":
 				EndCountTime(command);

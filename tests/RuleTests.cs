@@ -26,13 +26,13 @@ public class RuleTests : GameTest
         Assert.Contains("R32\n    end sprite=end_happy\n    Ans pos=(0, -20, 0)", result);
         Assert.Contains("R41\n    end sprite=end_happy\n    Ans pos=(0, -60, 0)", result);
         Assert.Contains("R42\n    A pos", result);
-        Assert.Contains("Icon sprite=icon_m_bad", result);
+        Assert.Contains("Icon sprite=icon_f_bad", result);
         foreach (string key in keys) PlayerPrefs.SetInt("score" + key, 140);
         Home(male: false);
-        Assert.Contains("Icon sprite=icon_m_normal", Play("click Canvas/05_Home/ResultTab", "show Canvas/05_Home/Result/Icon"));
+        Assert.Contains("Icon sprite=icon_f_normal", Play("click Canvas/05_Home/ResultTab", "show Canvas/05_Home/Result/Icon"));
         foreach (string key in keys) PlayerPrefs.SetInt("score" + key, 270);
         Home(male: false);
-        Assert.Contains("Icon sprite=icon_m_happy", Play("click Canvas/05_Home/ResultTab", "show Canvas/05_Home/Result/Icon"));
+        Assert.Contains("Icon sprite=icon_f_happy", Play("click Canvas/05_Home/ResultTab", "show Canvas/05_Home/Result/Icon"));
     }
 
     [Fact]
@@ -63,6 +63,16 @@ public class RuleTests : GameTest
         Assert.Contains("Timer text=\"00:59\"\n  M0 sprite=num_0\n  M1 sprite=num_0\n  S0 sprite=num_5\n  S1 sprite=num_9", Show("Canvas/Time").Replace("\r", ""));
         Play("wait 52");
         Assert.Contains("Timer text=\"00:07\"\n  M0 sprite=num_0\n  M1 sprite=num_0\n  S0 sprite=num_0\n  S1 sprite=num_7", Show("Canvas/Time").Replace("\r", ""));
+    }
+
+    [Fact]
+    public void CountdownRestartedWithinASecondCountsOncePerSecond()
+    {
+        Scenario("SendMessage\tShowQuestion", "SendMessage\tStartCountTime\t10", "Wait\t0.5", "SendMessage\tEndCountTime\t90", "SendMessage\tStartCountTime\t10", "Wait\t100");
+        Home();
+        Chapter();
+        Play("wait 3");
+        Assert.Contains("Timer text=\"00:07\"", Show("Canvas/Time"));
     }
 
     [Fact]

@@ -179,7 +179,7 @@ public class StoryTests : GameTest
         string result = Show("Canvas/05_Home/Result");
         Assert.Contains("R11\n    end sprite=end_happy\n    Ans pos=(0, 20, 0) sprite=marker", result.Replace("\r", ""));
         Assert.Contains("R12\n    end sprite=end_normal\n    A", result.Replace("\r", ""));
-        Assert.Contains("Icon sprite=icon_f_bad", result);
+        Assert.Contains("Icon sprite=icon_m_bad", result);
     }
 
     [Fact]

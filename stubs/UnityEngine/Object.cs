@@ -41,7 +41,12 @@ namespace UnityEngine
 
         public static T FindObjectOfType<T>() where T : Object
         {
-            return UnityHost.AllRoots().SelectMany(r => r.GetComponentsInChildren<Component>()).Where(c => c.gameObject.activeInHierarchy).OfType<T>().FirstOrDefault();
+            return FindObjectsOfType<T>().FirstOrDefault();
+        }
+
+        public static T[] FindObjectsOfType<T>() where T : Object
+        {
+            return UnityHost.AllRoots().SelectMany(r => r.GetComponentsInChildren<Component>()).Where(c => c.gameObject.activeInHierarchy).OfType<T>().ToArray();
         }
     }
 
