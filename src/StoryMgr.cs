@@ -421,7 +421,6 @@ public class StoryMgr : MonoBehaviour {
 				if(timer==60)
 				{
 					TextTimer.text = "01:00";
-					int timerInt = int.Parse(timer.ToString());
 					M0.sprite = S[0];
 					M1.sprite = S[1];
 					S0.sprite = S[0];

@@ -70,8 +70,6 @@ public class UtageUguiBootPQ : UguiView
 
 	IEnumerator CoWaitLoading()
 	{
-		bool isCanStart = false;
-
 		isWaitLoading = true;
 
 		// A set flag means assets were downloaded before, so the progress bar is skipped and the

@@ -1,5 +1,3 @@
-using System.Collections.Generic;
-
 namespace Utage
 {
     /// <summary>
@@ -8,8 +6,6 @@ namespace Utage
     public class PqCustomCommand : AdvCustomCommandManager
     {
         public ChatManager chatManager;
-
-        static private Dictionary<string, int> kc;
 
         /// 起動時の初期化
         public override void OnBootInit() {
