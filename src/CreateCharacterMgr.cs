@@ -80,7 +80,7 @@ public class CreateCharacterMgr : MonoBehaviour {
 	{
 		// Choosing the gender already shown starts no flip but still applies the tints.
 		if(gender!=isMale){
-			isMale = gender==true? true : false;
+			isMale = gender;
 			isChangeGender = true;
 		}		
 		if (gender) {

@@ -16,7 +16,7 @@ public class PauseMgr : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-		GameObject pauseScreenInt = (GameObject)Instantiate (pauseScreenInit);
+		GameObject pauseScreenInt = Instantiate (pauseScreenInit);
 		pauseScreenInt.transform.position = this.transform.position;
 		pauseScreenInt.transform.parent = this.transform;
 

@@ -13,7 +13,7 @@ public class SampleChapterTitle : MonoBehaviour
 	void Start()
 	{
 		// One button is shown for Local or Server; any other load type hides both.
-		defaultButton.SetActive((starter.ScenarioDataLoadType == AdvEngineStarter.LoadType.Local));
-		downloadButton.SetActive((starter.ScenarioDataLoadType == AdvEngineStarter.LoadType.Server));
+		defaultButton.SetActive(starter.ScenarioDataLoadType == AdvEngineStarter.LoadType.Local);
+		downloadButton.SetActive(starter.ScenarioDataLoadType == AdvEngineStarter.LoadType.Server);
 	}
 }

@@ -5,13 +5,12 @@ using UnityEngine;
         [SerializeField]
         private UIEndingManager endMgr;
             
-        // UnityEngine
         void Start ()
         {
             // Fits the video frame to the screen: wider than 1.5 uses 16:9, otherwise 4:3, each
             // with its own vertical offset.
             this.gameObject.SetActive(true);
-            float aspectRatio = (float)Screen.width / (float)Screen.height;
+            float aspectRatio = (float)Screen.width / Screen.height;
             if (aspectRatio > 1.5f) {
                 this.transform.localPosition = new Vector3 (transform.localPosition.x, -535f, transform.localPosition.z);
                 // X scale is derived from the current Z scale; with Z at 1, X becomes about 1.78

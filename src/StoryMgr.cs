@@ -326,7 +326,7 @@ public class StoryMgr : MonoBehaviour {
 
 		// Looked up by sprite name in Resources/Timeout; a name that is absent leaves that field
 		// null.
-		Sprite[] timeoutArr = (Resources.LoadAll<Sprite>("Timeout/"));
+		Sprite[] timeoutArr = Resources.LoadAll<Sprite>("Timeout/");
 		timeoutSho		= Array.Find(timeoutArr, sprite => sprite.name.Equals("bg_m_A_7"));
 		timeoutTaku		= Array.Find(timeoutArr, sprite => sprite.name.Equals("bg_m_B_7"));
 		timeoutKarin	= Array.Find(timeoutArr, sprite => sprite.name.Equals("bg_f_A_7"));

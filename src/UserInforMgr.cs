@@ -49,7 +49,7 @@ public class UserInforMgr : MonoBehaviour {
         if (ES2.Exists(PlayedTimeKey))
         {
             int playedTime = ES2.Load<int>(PlayedTimeKey);
-            isFirstTimePlay = playedTime>0?false:true;
+            isFirstTimePlay = playedTime <= 0;
             playedTime += 1;
             ES2.Save<int>(playedTime, PlayedTimeKey);
         }
@@ -95,7 +95,7 @@ public class UserInforMgr : MonoBehaviour {
         {
             HomeScreen.SetActive(true);
             playerName = ES2.Load<string>(playerNameKey);
-            isMale = ES2.Load<int>(isMaleKey)==0?false:true;
+            isMale = ES2.Load<int>(isMaleKey) != 0;
         }
 
     }

@@ -107,8 +107,8 @@ public class UtageUguiBootPQ : UguiView
 				// A zero max would divide by zero, so nothing is drawn until a download is seen.
 				if (donwloadBar != null && maxDownLoadCount > 0)
 				{
-					donwloadBar.fillAmount = 1 - (float)(1.0f * count / maxDownLoadCount);
-					textDownload.text = string.Format("{0:0.0}", (1 - (float)(1.0f * count / maxDownLoadCount)) * 100) + " %  ダウンロード中";
+					donwloadBar.fillAmount = 1 - 1.0f * count / maxDownLoadCount;
+					textDownload.text = string.Format("{0:0.0}", (1 - 1.0f * count / maxDownLoadCount) * 100) + " %  ダウンロード中";
 				}
 			}
 

@@ -36,7 +36,7 @@ namespace Utage
 			GraphicInfo info = graphic.Main;
 
 			LWFObject lwf = UtageToolKit.AddChildGameObjectComponent<LWFObject>(childRoot.transform, info.File.FileName);
-			currentObject = (GameObject)lwf.gameObject;
+			currentObject = lwf.gameObject;
 			// The scale is set on the shared root, so it applies to whichever LWF child is
 			// currently loaded.
 			childRoot.transform.localScale = new Vector3(info.Scale.x, info.Scale.y, 1);

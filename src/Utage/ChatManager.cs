@@ -34,7 +34,7 @@ namespace Utage
 
 
             //たま～～にSeenをいれる。
-            currentSeen = UnityEngine.Random.Range(currentSeen + 1, currentSeen + (4));
+            currentSeen = UnityEngine.Random.Range(currentSeen + 1, currentSeen + 4);
             string seenStr = currentSeen.ToString();
 
             //但し、4コ以上いったら持ち上げる！！
