@@ -25,9 +25,9 @@ public class InputIMEMgr : MonoBehaviour
         // The box appears only when the composition string differs from this frame's committed
         // input; when both are empty, it stays hidden.
         string compositionInput = Input.compositionString;
-        string bifInput = Input.inputString;
+        string committedInput = Input.inputString;
         
-        if (compositionInput != bifInput)
+        if (compositionInput != committedInput)
         {
             // Clears the placeholder so it does not show behind the preview. It is never restored
             // here.

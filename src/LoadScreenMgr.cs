@@ -54,14 +54,14 @@ public class LoadScreenMgr : MonoBehaviour
 			StoryBRINEBEXScr.SetActive(false);
 		}else if(!defaultScreen.Equals(string.Empty))
 		{
-			Transform deaultScreenObj=null;
+			Transform defaultScreenObj=null;
 
 			if (canvas != null) {
-				deaultScreenObj = canvas.FindChild (defaultScreen);
+				defaultScreenObj = canvas.FindChild (defaultScreen);
 			}
 			// Siblings are hidden only if the name is found, so a wrong name keeps the current
 			// layout.
-			if (deaultScreenObj != null) {
+			if (defaultScreenObj != null) {
 				for (int j = 0; j < canvas.childCount; j++)
 				{
 					canvas.GetChild(j).gameObject.SetActive (false);

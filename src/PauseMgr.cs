@@ -16,18 +16,18 @@ public class PauseMgr : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-		GameObject pauseScreenInt = Instantiate (pauseScreenInit);
-		pauseScreenInt.transform.position = this.transform.position;
-		pauseScreenInt.transform.parent = this.transform;
+		GameObject pauseScreen = Instantiate (pauseScreenInit);
+		pauseScreen.transform.position = this.transform.position;
+		pauseScreen.transform.parent = this.transform;
 
-		pauseScreenInt.transform.localScale = new Vector3 (1, 1, 1);
+		pauseScreen.transform.localScale = new Vector3 (1, 1, 1);
 
 		// Prefab layout: child 0 is the pause button, child 1 the panel; panel child 0 holds
 		// continue, restart and home in that order.
-		pauseBtn = pauseScreenInt.transform.GetChild (0).gameObject;
+		pauseBtn = pauseScreen.transform.GetChild (0).gameObject;
 		pauseBtn.SetActive(false);
 
-		pausePanel = pauseScreenInt.transform.GetChild (1).gameObject;
+		pausePanel = pauseScreen.transform.GetChild (1).gameObject;
 		pausePanel.SetActive (false);
 		pauseBtn.GetComponent<Button> ().onClick.AddListener (() => {
 			Pause ();

@@ -112,10 +112,10 @@ public class UserInforMgr : MonoBehaviour {
     {
         // Names with characters in U+E000–U+F8FF or with a space are refused, and the length must
         // be 1 to 10.
-        String japneseRange = "[\\uE000-\\uF8FF]";
+        String privateUseRange = "[\\uE000-\\uF8FF]";
         String spaceBarRange = " ";
         
-        bool isNameOk = !Regex.IsMatch(CharaMgr.inputName.text, japneseRange) && !Regex.IsMatch(CharaMgr.inputName.text, spaceBarRange);
+        bool isNameOk = !Regex.IsMatch(CharaMgr.inputName.text, privateUseRange) && !Regex.IsMatch(CharaMgr.inputName.text, spaceBarRange);
 
         bool lengthOk = (CharaMgr.inputName.text.Length > 0 && CharaMgr.inputName.text.Length <= 10);
 
