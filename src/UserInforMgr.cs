@@ -21,7 +21,7 @@ public class UserInforMgr : MonoBehaviour {
     public string playerName{ set; get;}
     public bool isMale{ set; get;}
     /// <summary>
-    /// This threshold is duplicated as 2700 in WaController.Start.
+    /// The same threshold as GameMgr.scoreLevel, which WaController.Start uses.
     /// </summary>
     public int totalScore = 2700;
 

@@ -6,7 +6,7 @@ using UnityEngine.UI;
 /// </summary>
 public class WaController : MonoBehaviour {
 
-	private int[] scores = new int[10];
+	private int[] scores = new int[waSize];
 
 	public GameObject[] waList = new GameObject[waSize];
 	static public int waSize = 10;
@@ -34,7 +34,7 @@ public class WaController : MonoBehaviour {
 		scores [8] = PlayerPrefs.GetInt ("score51", 0);
 		scores [9] = PlayerPrefs.GetInt ("score52", 0);
 		//Max limited in each score
-		for (int i = 0; i < 10; i++) {
+		for (int i = 0; i < waSize; i++) {
 			// Each score is clamped to 0–270, so ten chapters give at most 2700, which is exactly
 			// the unlock threshold.
 			if (scores [i] > 270) {
@@ -57,12 +57,12 @@ public class WaController : MonoBehaviour {
 		PlayerPrefs.SetInt ("score51", scores [8]);
 		PlayerPrefs.SetInt ("score52", scores [9]);
 		//Sum score
-		for (int j = 0; j < 10; j++) {
+		for (int j = 0; j < waSize; j++) {
 			totalScore += scores [j];
 		}
 		PlayerPrefs.SetInt ("TotalScoreFinal", totalScore);
 
-		if (totalScore >= 2700) {
+		if (totalScore >= GameMgr.scoreLevel) {
 			endWa.GetComponent<Button> ().interactable = true;
             endWa.GetComponent<Image>().sprite = EndingOpen;
         }
