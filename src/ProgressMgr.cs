@@ -28,7 +28,7 @@ public class ProgressMgr : MonoBehaviour {
 
 	public void SetProGress(){
 		Debug.Log("SetProGress");
-		// Keyed per episode, e.g. "nowQuesNo3" for waNo 3; a missing key reads 0.
+		// Keyed per chapter, e.g. "nowQuesNo11" for waNo 11; a missing key reads 0.
 		int nowQuesNo=PlayerPrefs.GetInt("nowQuesNo"+storyMgr.waNo);
 
 		// 0 means nothing saved yet and is shown as question 1.
